@@ -1,0 +1,7 @@
+/// <summary>
+/// The tutorial; while it locks the screen other input is ignored.
+/// </summary>
+public class BeginerManager
+{
+	public bool IsLock;
+}

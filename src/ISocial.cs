@@ -1,0 +1,7 @@
+/// <summary>
+/// A community platform the account can be bound to.
+/// </summary>
+public interface ISocial
+{
+	void IBind ();
+}
