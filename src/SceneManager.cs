@@ -32,9 +32,7 @@ public class SceneManager
 
 	public BattleUnit GetBattleUnit ( int id )
 	{
-		BattleUnit _unit;
-		DefancerList.TryGetValue ( id, out _unit );
-		return _unit;
+		return DefancerList.GetValueOrDefault ( id );
 	}
 
 	public BuildEditUnit GetBuildUnitBySerial ( int serial )

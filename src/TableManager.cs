@@ -40,9 +40,7 @@ public class TableManager
 	/// </summary>
 	public RParm GetParm ( int id )
 	{
-		RParm _row;
-		mParms.TryGetValue ( id, out _row );
-		return _row;
+		return mParms.GetValueOrDefault ( id );
 	}
 
 	/// <summary>
@@ -50,23 +48,17 @@ public class TableManager
 	/// </summary>
 	public LevelData GetLevelData ( int lv )
 	{
-		LevelData _row;
-		mLevels.TryGetValue ( lv, out _row );
-		return _row;
+		return mLevels.GetValueOrDefault ( lv );
 	}
 
 	public DataInfo GetDataInfo ( int id )
 	{
-		DataInfo _row;
-		mDataInfos.TryGetValue ( id, out _row );
-		return _row;
+		return mDataInfos.GetValueOrDefault ( id );
 	}
 
 	public MailData GetMailData ( int id )
 	{
-		MailData _row;
-		mMails.TryGetValue ( id, out _row );
-		return _row;
+		return mMails.GetValueOrDefault ( id );
 	}
 
 	/// <summary>

@@ -35,9 +35,7 @@ public class UIManager
 	/// </summary>
 	public UIBase GetGameUI ( int id )
 	{
-		UIBase _ui;
-		mScreens.TryGetValue ( id, out _ui );
-		return _ui;
+		return mScreens.GetValueOrDefault ( id );
 	}
 
 	public IEnumerable<KeyValuePair<int, UIBase>> Screens { get { return mScreens; } }

@@ -46,7 +46,7 @@ namespace UnityEngine
 				Object.Invoke(c, "OnApplicationPause", new object[] { paused });
 		}
 
-		public static List<Component> ActiveComponents()
+		private static List<Component> ActiveComponents()
 		{
 			List<Component> found = new List<Component>();
 			foreach (GameObject root in GameObject.SceneRoots.ToArray())
