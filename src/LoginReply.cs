@@ -17,5 +17,5 @@ public class LoginReply
 	public List<Data_ApplyJoinGuild> GuildList;
 	public UI_EventMenu.NetTrojanData TrojanData;
 	public UI_EventMenu.GloryBattleData GloryBattle;
-	public double ArenaNextResetTime;
+	public bool FightStatus;
 }

@@ -18,7 +18,7 @@ public class NetManage
 	public List<Data_ApplyJoinGuild> GuildList;
 	public UI_EventMenu.NetTrojanData TrojanData;
 	public UI_EventMenu.GloryBattleData GloryBattle;
-	public double ArenaNextResetTime;
+	public bool FightStatus;
 
 	#region Login
 	/// <summary>
@@ -41,7 +41,7 @@ public class NetManage
 		GuildList	= _reply.GuildList;
 		TrojanData	= _reply.TrojanData;
 		GloryBattle	= _reply.GloryBattle;
-		ArenaNextResetTime	= _reply.ArenaNextResetTime;
+		FightStatus	= _reply.FightStatus;
 
 		Main.SceneManager.BuildScene ();
 	}

@@ -293,13 +293,22 @@ public partial class UI_EventMenu : UIBase
     private Color Tab_LabelGray_Color;
     private int tabBtnInitDepth;
 
+    private const float CHALLENGER_SLOT_SPACING = 120;
+    private const float AWARD_SLOT_SPACING = 100;
+
     private UI_EventMenu.ETrojanTab CurrentTrojanTab;
     private EventUnitTypes _CurrentUnitTypes;
 
     /// <summary>
-    /// No fight data reaches this code, so the fight tab never qualifies.
+    /// The fight tab qualifies while the player's state says the fight event is on.
     /// </summary>
-    private bool _FightStatus;
+    private bool _FightStatus
+    {
+        get
+        {
+            return Main.NetManage.FightStatus;
+        }
+    }
     private bool _TrojanwarStatus;
     private bool openToTrojan;
     private bool refreshToTrojan;
@@ -322,13 +331,13 @@ public partial class UI_EventMenu : UIBase
     private UI_EventMenu.GloryBattleData emptyGloryBattleData = new UI_EventMenu.GloryBattleData();
 
     /// <summary>
-    /// Delphi date of the arena's reset, for the "King of Arena" reminder.
+    /// Delphi date of the arena's reset, for the "King of Arena" reminder: the one the Arena tab counts down to.
     /// </summary>
     public double NextResetTime
     {
         get
         {
-            return Main.NetManage.ArenaNextResetTime;
+            return Net_TrojanData.NextResetTime;
         }
     }
 
@@ -1029,7 +1038,7 @@ public partial class UI_EventMenu : UIBase
     }
 
     /// <summary>
-    /// One copy of the template slot per challenger held, placed beside the template. Each copy is
+    /// One copy of the template slot per challenger held, each beside the one before it. Each copy is
     /// named ChallengerSlot0, ChallengerSlot1, … by SetupTrojanChallengeCellComponentNames.
     /// </summary>
     private void CreateChallengerSlot()
@@ -1044,6 +1053,7 @@ public partial class UI_EventMenu : UIBase
         {
             GameObject obj = UnityEngine.Object.Instantiate(this.Template_Challenger.Obj) as GameObject;
             obj.transform.parent = this.Template_Challenger.Obj.transform.parent;
+            obj.LocalPostion(this.SlotPosition(this.Template_Challenger.Obj, i, CHALLENGER_SLOT_SPACING));
 
             ChallengerCell cell = new ChallengerCell();
             cell.Obj = obj;
@@ -1104,7 +1114,7 @@ public partial class UI_EventMenu : UIBase
     }
 
     /// <summary>
-    /// One copy of the template slot per treasure held, placed beside the template; the copies are
+    /// One copy of the template slot per treasure held, each beside the one before it; the copies are
     /// named AwardSlot0, AwardSlot1, … and their Tag is their index.
     /// </summary>
     private void CreateAwardSlot()
@@ -1119,6 +1129,7 @@ public partial class UI_EventMenu : UIBase
         {
             GameObject obj = UnityEngine.Object.Instantiate(this.Template_Award.Obj) as GameObject;
             obj.transform.parent = this.Template_Award.Obj.transform.parent;
+            obj.LocalPostion(this.SlotPosition(this.Template_Award.Obj, i, AWARD_SLOT_SPACING));
             obj.name = "AwardSlot" + i;
 
             AwardCell cell = new AwardCell();
@@ -1128,6 +1139,15 @@ public partial class UI_EventMenu : UIBase
 
             this.AwardCellList.Add(cell);
         }
+    }
+
+    /// <summary>
+    /// The index-th copy of a slot template stands that many spacings to the right of the template.
+    /// </summary>
+    private Vector3 SlotPosition(GameObject template, int index, float spacing)
+    {
+        Vector3 pos = template.transform.localPosition;
+        return new Vector3(pos.x + spacing * index, pos.y, pos.z);
     }
 
     /// <summary>

@@ -33,9 +33,9 @@ public class EventMenuTests
         Assert.Equal(new[] { "030-001", "045-001", "022-002" }, TestGame.RequestIds());
         Assert.False(Shown("Tab1_GloriousBattle"));
         Assert.Equal(-330, TabX("Tab2_Guild"));
-        Assert.Equal(-110, TabX("Tab4_PreSet"));
-        Assert.False(Shown("Tab3_Fight"));
-        Assert.True(Shown("T_ChallengerPanel"));
+        Assert.Equal(-110, TabX("Tab3_Fight"));
+        Assert.Equal(110, TabX("Tab4_PreSet"));
+        Assert.True(Shown("Pnl_Fight"));
 
         TestGame.Click("Btn_Back");
         Assert.False(Main.UIManager.UIEventMenu.Opened);
@@ -53,7 +53,10 @@ public class EventMenuTests
         Assert.DoesNotContain("030-001", TestGame.RequestIds());
         Assert.Equal(-330, TabX("Tab1_GloriousBattle"));
         Assert.Equal(-110, TabX("Tab2_Guild"));
-        Assert.Equal(110, TabX("Tab4_PreSet"));
+        Assert.Equal(110, TabX("Tab3_Fight"));
+        Assert.Equal(330, TabX("Tab4_PreSet"));
+        Assert.Equal(new[] { -240f, -120f, 0f }, System.Array.ConvertAll(new[] { "ChallengerSlot0", "ChallengerSlot1", "ChallengerSlot2" }, TabX));
+        Assert.Equal(new[] { -180f, -80f, 20f }, System.Array.ConvertAll(new[] { "AwardSlot0", "AwardSlot1", "AwardSlot2" }, TabX));
         Assert.Equal("BTN_003_N", GameObject.Find("Sprite_Tab1_BG").GetComponent<UISprite>().spriteName);
         Assert.True(Shown("Pnl_GloriousBattle"));
         Assert.StartsWith("2026/12/1 ", TestGame.Text("Lbl_Time"));
@@ -65,9 +68,15 @@ public class EventMenuTests
         Assert.Equal("No Available Event", TestGame.Text("Lbl_NoAvailableEventHint"));
         Assert.False(Shown("Pnl_GloriousBattle"));
 
+        TestGame.Click("Tab3_Fight");
+        Assert.True(Shown("Pnl_Fight"));
+        Assert.False(Shown("Lbl_NoAvailableEventHint"));
+        TestGame.Click("Fight_MedalGet3");
+        Assert.Equal(new object[] { 3 }, TestGame.Request("030-006").Fields);
+
         TestGame.Click("Tab4_PreSet");
         Assert.True(Shown("T_ChallengerPanel"));
-        Assert.False(Shown("Lbl_NoAvailableEventHint"));
+        Assert.False(Shown("Pnl_Fight"));
     }
 
     [Fact]
@@ -77,11 +86,13 @@ public class EventMenuTests
         state["GloryBattle"] = null;
         state["SaveData"]["GuildID"] = 0;
         state["SwitchInfo"]["Trojan"] = 1;
+        state["FightStatus"] = false;
         OpenMenu(state);
 
         Assert.Equal(new[] { "030-001", "045-001" }, TestGame.RequestIds());
         Assert.False(Shown("Tab1_GloriousBattle"));
         Assert.False(Shown("Tab2_Guild"));
+        Assert.False(Shown("Tab3_Fight"));
         Assert.False(Shown("Tab4_PreSet"));
         Assert.False(Shown("Tab_Trojanwar"));
     }
@@ -143,6 +154,17 @@ public class EventMenuTests
 
         TestGame.Click("Tab4_PreSet");
         Assert.Equal("Arena of King", TestGame.Text("Lbl_Tab4"));
+    }
+
+    [Fact]
+    public void TheArenaReminderFiresAnHourBeforeTheTabsReset()
+    {
+        OpenMenu();
+        EtceteraAndroid.Scheduled.Clear();
+        Engine.ApplicationPause(true);
+
+        // The example's reset is 12 h away.
+        Assert.Equal(39600, EtceteraAndroid.Scheduled.Find(n => n.Subtitle.StartsWith("King of Arena")).Seconds);
     }
 
     [Fact]
