@@ -13,7 +13,7 @@ public static class Program
 		Engine.Reset();
 		new GameObject("Main").AddComponent<global::Main>();
 		global::Main.NetManage.RcvLogin(File.ReadAllText(statePath));
-		Console.WriteLine("Game started for player " + global::Main.SaveData.PlayerID + "; commands: open ID, build UNIT, click NAME, press NAME, key KEY, wait SECONDS, pause, resume, show, quit");
+		Console.WriteLine("Game started for player " + global::Main.SaveData.PlayerID + "; commands: open ID, build UNIT, click NAME [N], press NAME [N], key KEY, wait SECONDS, pause, resume, show, quit");
 
 		string line;
 		while ((line = Console.ReadLine()) != null)
@@ -75,12 +75,17 @@ public static class Program
 		Console.WriteLine("ok " + command + " " + arg);
 	}
 
-	private static GameObject Find(string name)
+	/// <summary>"NAME" or "NAME N": the Nth active object with that name (from 1), in the scene's order.</summary>
+	private static GameObject Find(string arg)
 	{
-		GameObject go = GameObject.Find(name);
-		if (go == null)
-			throw new InvalidOperationException("no active object " + name);
-		return go;
+		string[] words = arg.Split(' ');
+		int nth = words.Length > 1 ? int.Parse(words[1]) : 1;
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+		{
+			if (t.name == words[0] && --nth == 0)
+				return t.gameObject;
+		}
+		throw new InvalidOperationException("no active object " + arg);
 	}
 
 	private static void Show()
