@@ -399,7 +399,7 @@ public class CONSTSTRING
     /// only integral arguments, and a float or double passed for {2} or {3} throws a
     /// FormatException.
     /// </summary>
-    public const string UI_ACHIEVE_INFO = "{0} /n {1:}{2:d6}{3:d6}";
+    public const string UI_ACHIEVE_INFO = "{0} \n {1:}{2:d6}{3:d6}";
     public const string UI_ACHIEVE_GET = "Get";
 
 

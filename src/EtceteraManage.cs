@@ -160,11 +160,12 @@ public class EtceteraManage {
 				
 				rtnTime2 = GlobalFunction.DateTimeToTimeGapSecond(NowDateTime, SpecialQuestCountTime2);
 
-				// Unlike other sections there is no positive check, so a past target passes a
-				// non-positive delay.
-				Set_Notify(rtnTime2, "Guardian of Dragon", 
-				           "Get Awoken Seed x 20 in the mail. Use them to make your general stronger.", 
-				           "Guardian of Dragon", string.Empty);
+				// A target already past is skipped, as in the other sections.
+				if(rtnTime2 > 0) {
+					Set_Notify(rtnTime2, "Guardian of Dragon", 
+					           "Get Awoken Seed x 20 in the mail. Use them to make your general stronger.", 
+					           "Guardian of Dragon", string.Empty);
+				}
 			}
 			else if(!Main.SaveData.FlagS.GetFlag_Infinity((int)(RDBInfinity.EVENT_SPECIAL_TIME_2))) {
 				if(BaseDateTime.Hour >= 4) {
@@ -188,9 +189,11 @@ public class EtceteraManage {
 				
 				rtnTime2 = GlobalFunction.DateTimeToTimeGapSecond(NowDateTime, SpecialQuestCountTime2);
 
-				Set_Notify(rtnTime2, "Guardian of Dragon", 
-				           "Get Awoken Seed x 20 in the mail. Use them to make your general stronger.", 
-				           "Guardian of Dragon", string.Empty);
+				if(rtnTime2 > 0) {
+					Set_Notify(rtnTime2, "Guardian of Dragon", 
+					           "Get Awoken Seed x 20 in the mail. Use them to make your general stronger.", 
+					           "Guardian of Dragon", string.Empty);
+				}
 			}
 		}
 		
@@ -247,9 +250,12 @@ public class EtceteraManage {
 				rtnTime = GlobalFunction.DateTimeToTimeGapSecond(GlobalFunction.ServerDateTime, Main.SaveData.Build_LvUpS[i].EndTime);
 				
 				if(rtnTime > 0) {
-					// Assumes the serial and index still resolve to a unit and a saved building;
-					// the message shows the level after upgrade.
-					BuildEditUnit currentEditUnit = Main.SceneManager.GetBuildUnitBySerial(Main.SaveData.Build_LvUpS[i].Serial);
+					// Skipped when the city is not loaded or no longer holds the unit; assumes the
+					// index still resolves to a saved building. The message shows the level after upgrade.
+					BuildEditUnit currentEditUnit = Main.SceneManager != null ? Main.SceneManager.GetBuildUnitBySerial(Main.SaveData.Build_LvUpS[i].Serial) : null;
+					if(currentEditUnit == null)
+					{ continue; }
+					
 					RDBMap currentSaveData_Map = Main.SaveData.Map;
 					RDBBuild currentSaveData = currentSaveData_Map.BuildS[Main.SaveData.Build_LvUpS[i].Index];
 					

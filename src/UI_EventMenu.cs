@@ -38,6 +38,8 @@ public partial class UI_EventMenu : UIBase
             Tab_LabelDefalt_Color = Lbl_Tab1.color;
             Tab_LabelGray_Color = Lbl_Tab2.color;
 
+            tabBtnInitDepth = SSprite_TabBG.depth;
+
             Sprite_Tab1_BG.depth = tabBtnInitDepth - 1;
             Sprite_Tab2_BG.depth = tabBtnInitDepth - 2;
 
@@ -47,8 +49,6 @@ public partial class UI_EventMenu : UIBase
             // Init runs after InitText in Awake, so this text replaces the "PreSet" that InitText
             // put on this label.
             Lbl_Tab2.text = "Guild Event";
-
-            tabBtnInitDepth = SSprite_TabBG.depth;
 
             // Each tab handler is OnTabClick, and the Tag tells the tabs apart. Keep these four
             // values distinct.

@@ -57,6 +57,16 @@ public class ReminderTests
 	}
 
 	[Fact]
+	public void AnUpgradeWhoseUnitIsGoneIsSkippedAndTheLaterRemindersStillFollow()
+	{
+		JsonObject state = TestGame.State();
+		state["SaveData"]["Build_LvUpS"][0]["Serial"] = 9999;
+		List<EtceteraAndroid.Notification> all = Pause(state);
+		Assert.DoesNotContain(all, n => n.Subtitle.Contains("has upgrade to Lv"));
+		Assert.Equal(new long[] { 68400 }, Seconds(all, "Your resources can be harvested now！"));
+	}
+
+	[Fact]
 	public void ShortTrainingIsSkipped()
 	{
 		JsonObject state = TestGame.State();
