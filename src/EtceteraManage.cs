@@ -42,7 +42,7 @@ public class EtceteraManage {
 			// Reuses an existing listener in the scene before creating one, so only one listener
 			// GameObject is ever made by this getter.
 			if(_EtceteraAndroidEventListener == null) {
-				_EtceteraAndroidEventListener = ((EtceteraAndroidEventListener)GameObject.FindObjectOfType(typeof(EtceteraAndroidEventListener)));
+				_EtceteraAndroidEventListener = (EtceteraAndroidEventListener)GameObject.FindObjectOfType(typeof(EtceteraAndroidEventListener));
 				if(_EtceteraAndroidEventListener == null) {
 					var obj = new GameObject("EtceteraAndroidEventListener");
 					_EtceteraAndroidEventListener = obj.AddComponent<EtceteraAndroidEventListener>();
@@ -137,7 +137,7 @@ public class EtceteraManage {
 			
 			// First special reward goes out on the day after creation when the role was made at or
 			// after 4:00, otherwise the same day; the second one day later.
-			if(!Main.SaveData.FlagS.GetFlag_Infinity((int)(RDBInfinity.EVENT_SPECIAL_TIME_1))) {
+			if(!Main.SaveData.FlagS.GetFlag_Infinity((int)RDBInfinity.EVENT_SPECIAL_TIME_1)) {
 				if(BaseDateTime.Hour >= 4) {
 					BaseDateTime = Main.SaveData.RoleCreateTime.AddDays(1);
 				}
@@ -167,7 +167,7 @@ public class EtceteraManage {
 					           "Guardian of Dragon", string.Empty);
 				}
 			}
-			else if(!Main.SaveData.FlagS.GetFlag_Infinity((int)(RDBInfinity.EVENT_SPECIAL_TIME_2))) {
+			else if(!Main.SaveData.FlagS.GetFlag_Infinity((int)RDBInfinity.EVENT_SPECIAL_TIME_2)) {
 				if(BaseDateTime.Hour >= 4) {
 					BaseDateTime = Main.SaveData.RoleCreateTime.AddDays(2);
 				}
@@ -234,11 +234,10 @@ public class EtceteraManage {
 					continue;
 				}
 				
-				rtnTime = 0;
 				rtnTime = GlobalFunction.DateTimeToTimeGapSecond(System.DateTime.Now, nDT2.AddDays(i));
 				
 				if(rtnTime > 0) {
-					Set_Notify(rtnTime, "Guardian of Dragon", string.Format("Exploration is once free now. Come to try!!"), "Guardian of Dragon", string.Empty);
+					Set_Notify(rtnTime, "Guardian of Dragon", "Exploration is once free now. Come to try!!", "Guardian of Dragon", string.Empty);
 				}
 			}
 		}
@@ -246,7 +245,6 @@ public class EtceteraManage {
 		// 건물 업글 예약시각
 		if(Main.SaveData != null) {
 			for(int i = 0; i < Main.SaveData.Build_LvUpS.Length; i++) {
-				rtnTime = 0;
 				rtnTime = GlobalFunction.DateTimeToTimeGapSecond(GlobalFunction.ServerDateTime, Main.SaveData.Build_LvUpS[i].EndTime);
 				
 				if(rtnTime > 0) {
@@ -256,8 +254,7 @@ public class EtceteraManage {
 					if(currentEditUnit == null)
 					{ continue; }
 					
-					RDBMap currentSaveData_Map = Main.SaveData.Map;
-					RDBBuild currentSaveData = currentSaveData_Map.BuildS[Main.SaveData.Build_LvUpS[i].Index];
+					RDBBuild currentSaveData = Main.SaveData.Map.BuildS[Main.SaveData.Build_LvUpS[i].Index];
 					
 					string msg = string.Format("{0} has upgrade to Lv{1}！", currentEditUnit.TableData.ComponentName, currentSaveData.LV+1);
 					Set_Notify(rtnTime, "Guardian of Dragon", msg, "Guardian of Dragon", string.Empty);
@@ -274,9 +271,7 @@ public class EtceteraManage {
 			foreach(var Unit in Main.SceneManager.DefancerList) {
 				if( Unit.Value is BuildEditUnit ) {
 					BuildEditUnit currentUnit = (BuildEditUnit)Unit.Value;
-					// 15 and 14 are the two producer types handled below; they match the food and
-					// stone branches.
-					if(currentUnit.TableData.ArmyType != 15 && currentUnit.TableData.ArmyType != 14)
+					if(currentUnit.TableData.ArmyType != (byte)EnumBattleArmyType.ArmyType_Build_CropsStore && currentUnit.TableData.ArmyType != (byte)EnumBattleArmyType.ArmyType_Build_RockStore)
 					{ continue; }
 					
 					if(currentUnit.serial == 0)
@@ -295,7 +290,7 @@ public class EtceteraManage {
 					if(targetBuild.ID == 0)
 					{ continue; }
 					
-					LevelData targetLevelData = Main.TableManager.GetLevelData((int)targetBuild.LV);
+					LevelData targetLevelData = Main.TableManager.GetLevelData(targetBuild.LV);
 					
 					
 					if(targetLevelData.Lv == 0)
@@ -306,7 +301,7 @@ public class EtceteraManage {
 					
 					int elapsedTime = GlobalFunction.DateTimeToTimeGapSecond(targetBuild.GetResTime, GlobalFunction.ServerDateTime);
 					
-					if(currentUnit.TableData.ArmyType == 15) {
+					if(currentUnit.TableData.ArmyType == (byte)EnumBattleArmyType.ArmyType_Build_CropsStore) {
 						// Stored so far = whole hours' output, e.g. 5400 s at 100/h gives 150.
 						int foodValue = System.Convert.ToInt32(Math.Floor((elapsedTime / 3600f) * targetLevelData.foutput));
 						
@@ -319,7 +314,7 @@ public class EtceteraManage {
 						// Time to fill, e.g. cap 1000, stored 150, 100/h: 850/100*3600 = 30600 s.
 						seconds = System.Convert.ToInt32(((targetLevelData.foodcap - foodValue) / (float)targetLevelData.foutput) * 3600);
 					}
-					else if(currentUnit.TableData.ArmyType == 14) {
+					else if(currentUnit.TableData.ArmyType == (byte)EnumBattleArmyType.ArmyType_Build_RockStore) {
 						int stoneValue = System.Convert.ToInt32(Math.Floor((elapsedTime / 3600f) * targetLevelData.soutput));
 						
 						if(stoneValue <= 0)
@@ -375,8 +370,7 @@ public class EtceteraManage {
 		if(Main.SaveData != null) {
 			int LvUpInfo_Length = Main.SaveData.TroopS.LvUpInfo.Length;
 			int InfoNum = -1;
-			// Int max so the first future research time always becomes the minimum.
-			int TimeGap = 0x7FFFFFFF;
+			int TimeGap = int.MaxValue;
 			
 			// Only the soonest future research finish gets a reminder.
 			for(int i = 0; i < LvUpInfo_Length; i++) {
@@ -462,11 +456,9 @@ public class EtceteraManage {
 			return;
 		}
 		
-		byte[] byteArray = new byte[256];
 		int startPoint = 0;
-		// The read array replaces the 256-byte buffer; a file shorter than 4 bytes per slot makes
-		// ToInt32 throw.
-		byteArray = System.IO.File.ReadAllBytes(path);
+		// A file shorter than 4 bytes per slot makes ToInt32 throw.
+		byte[] byteArray = System.IO.File.ReadAllBytes(path);
 		
 		for(int i = 0; i < notifyData.Length; i++) {
 			notifyData[i] = System.BitConverter.ToInt32(byteArray, startPoint);
