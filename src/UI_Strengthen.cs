@@ -456,7 +456,7 @@ public class UI_Strengthen : UIBase
                 NBtn_Timer_Lbl.text = "GET!!";
                 SetFontStyle(ref NBtn_Timer_Lbl, NFontColor, UILabel.Effect.Outline, UnityEngine.Color.white);
                 NBtn_Icon_Lbl.text = Cal_TotalOutput(Effect, EffectTime).ToString();
-                NBtn_Pur_Lbl.text = ("Keeping...");
+                NBtn_Pur_Lbl.text = "Keeping...";
                 SetFontStyle(ref NBtn_Pur_Lbl, Color.white, UILabel.Effect.Outline, NFontColor);
                 NBtn_Pur_Icon.cachedGameObject.SetActive(false);
                 NBtn_Timer_Lbl_TA.from = 0;
@@ -484,7 +484,7 @@ public class UI_Strengthen : UIBase
                 VBtn_Timer_Lbl.text = "GET!!";
                 SetFontStyle(ref VBtn_Timer_Lbl, VFontColor, UILabel.Effect.Outline, UnityEngine.Color.white);
                 VBtn_Icon_Lbl.text = Cal_TotalOutput(Effect, EffectTime).ToString();
-                VBtn_Pur_Lbl.text = ("Keeping...");
+                VBtn_Pur_Lbl.text = "Keeping...";
                 SetFontStyle(ref VBtn_Pur_Lbl, Color.white, UILabel.Effect.Outline, VFontColor);
                 VBtn_Pur_Icon.cachedGameObject.SetActive(false);
                 VBtn_Timer_Lbl_TA.from = 0;
@@ -680,9 +680,9 @@ public class UI_Strengthen : UIBase
             return;
 
         //確認是否還存在於GameManager中.
-        int mFindSumg = Main.SaveData.Find_BuildBuffInfoS(mUnit.serial);
+        int mBuffIndex = Main.SaveData.Find_BuildBuffInfoS(mUnit.serial);
 
-        if (mFindSumg < 0)
+        if (mBuffIndex < 0)
             return;
 
 
@@ -695,7 +695,7 @@ public class UI_Strengthen : UIBase
 
         switch (armyType)
         {
-            case 15:
+            case (byte)EnumBattleArmyType.ArmyType_Build_CropsStore:
                 // When storage is already full the collection is refused and the booster stays
                 // uncollected; below the limit the whole amount is added even if it goes past the
                 // maximum.
@@ -706,7 +706,7 @@ public class UI_Strengthen : UIBase
                 }
                 Main.SaveData.Food += mTotal;
                 break;
-            case 14:
+            case (byte)EnumBattleArmyType.ArmyType_Build_RockStore:
                 if (Main.SaveData.Stone >= Main.SaveData.MaxStone)
                 {
                     GlobalFunction.MessageBox("Harvest booster", "Gold storage has full.");
@@ -721,7 +721,7 @@ public class UI_Strengthen : UIBase
         // The server is told first, then the local record is cleared so the building no longer
         // counts as boosted.
         Main.NetManage.SendMsg_005_010(mUnit.ServerIndex, mUnit.serial);
-        Main.SaveData.Build_BuffS[mFindSumg].Clear();
+        Main.SaveData.Build_BuffS[mBuffIndex].Clear();
 
         Main.SceneManager.ShowBuffBuildLight();
         GlobalFunction.ReFreshMainUI_Resource(false);
@@ -749,12 +749,12 @@ public class UI_Strengthen : UIBase
         int mCost = 0;                     //購買时扣除金鑽
         int mBuffTime = 0;                 //買了可以開啟的時間(分)
 
-        int mFindSumg = -1;
+        int mBuffIndex = -1;
         DateTime mNowTime = GlobalFunction.ServerDateTime;
         double mNBuffEndTime = 0;
         double mVBuffEndTime = 0;
 
-        mFindSumg = Main.SaveData.Find_BuildBuffInfoS(mUnit.serial);
+        mBuffIndex = Main.SaveData.Find_BuildBuffInfoS(mUnit.serial);
 
         switch (kind)
         {
@@ -790,11 +790,11 @@ public class UI_Strengthen : UIBase
             return;
         }
         // A building with no record takes the first empty slot; if none is free, nothing is sold.
-        if (mFindSumg < 0)
+        if (mBuffIndex < 0)
         {
-            mFindSumg = Main.SaveData.FindEmty_BuildBuffInfoS();
+            mBuffIndex = Main.SaveData.FindEmty_BuildBuffInfoS();
         }
-        if (mFindSumg < 0)
+        if (mBuffIndex < 0)
         {
             GlobalFunction.MessageBox("Harvest booster", "There is NO SPACE");
             return;
@@ -804,14 +804,14 @@ public class UI_Strengthen : UIBase
         // locally without waiting for a reply.
         Main.NetManage.SendMsg_005_009((byte)kind, mUnit.ServerIndex, mUnit.serial, mCost);
 
-        Main.SaveData.Build_BuffS[mFindSumg].Serial = mUnit.serial;
-        Main.SaveData.Build_BuffS[mFindSumg].Index = mUnit.ServerIndex;
+        Main.SaveData.Build_BuffS[mBuffIndex].Serial = mUnit.serial;
+        Main.SaveData.Build_BuffS[mBuffIndex].Index = mUnit.ServerIndex;
         // The effect and duration are stored with the record, so later yield uses the values from
         // the time of purchase, not the current table.
-        Main.SaveData.Build_BuffS[mFindSumg].Effect = kind == BuffKind.VIPBuff ? VBuffEffect : NBuffEffect;
-        Main.SaveData.Build_BuffS[mFindSumg].EffectTime = (ushort)mBuffTime;
-        Main.SaveData.Build_BuffS[mFindSumg]._N_Buff_EndTime = mNBuffEndTime;
-        Main.SaveData.Build_BuffS[mFindSumg]._V_Buff_EndTime = mVBuffEndTime;
+        Main.SaveData.Build_BuffS[mBuffIndex].Effect = kind == BuffKind.VIPBuff ? VBuffEffect : NBuffEffect;
+        Main.SaveData.Build_BuffS[mBuffIndex].EffectTime = (ushort)mBuffTime;
+        Main.SaveData.Build_BuffS[mBuffIndex]._N_Buff_EndTime = mNBuffEndTime;
+        Main.SaveData.Build_BuffS[mBuffIndex]._V_Buff_EndTime = mVBuffEndTime;
 
         Main.SaveData.Gold -= mCost;
 
