@@ -426,7 +426,7 @@ public class UI_Option : UIBase
                     }
                 case "Btn_BindFB":
                     {
-                        if ((ComponentTmps[i] is UIButton))
+                        if (ComponentTmps[i] is UIButton)
                         {
                             Btn_BindFB = ComponentTmps[i] as UIButton;
                         }
@@ -434,7 +434,7 @@ public class UI_Option : UIBase
                     }
                 case "Lbl_BindFB":
                     {
-                        if ((ComponentTmps[i] is UILabel))
+                        if (ComponentTmps[i] is UILabel)
                         {
                             Lbl_BindFB = ComponentTmps[i] as UILabel;
                         }
@@ -442,7 +442,7 @@ public class UI_Option : UIBase
                     }
                 case "Btn_SwitchAccount":
                     {
-                        if ((ComponentTmps[i] is UIButton))
+                        if (ComponentTmps[i] is UIButton)
                         {
                             Btn_SwitchAccount = ComponentTmps[i] as UIButton;
                         }
@@ -450,7 +450,7 @@ public class UI_Option : UIBase
                     }
                 case "Lbl_SwitchAccount":
                     {
-                        if ((ComponentTmps[i] is UILabel))
+                        if (ComponentTmps[i] is UILabel)
                         {
                             Lbl_SwitchAccount = ComponentTmps[i] as UILabel;
                         }
@@ -464,7 +464,7 @@ public class UI_Option : UIBase
                     }
                 case "Lbl_FeedBack":
                     {
-                        if ((ComponentTmps[i] is UILabel))
+                        if (ComponentTmps[i] is UILabel)
                         {
                             Lbl_FeedBack = ComponentTmps[i] as UILabel;
                         }
@@ -486,7 +486,7 @@ public class UI_Option : UIBase
                     }
                 case "Lbl_Social_Logout":
                     {
-                        if ((ComponentTmps[i] is UILabel))
+                        if (ComponentTmps[i] is UILabel)
                         {
                             Lbl_Social_Logout = ComponentTmps[i] as UILabel;
                         }
@@ -494,7 +494,7 @@ public class UI_Option : UIBase
                     }
                 case "SSprite_Social_Logout_BG":
                     {
-                        if ((ComponentTmps[i] is UISprite))
+                        if (ComponentTmps[i] is UISprite)
                         {
                             SSprite_Social_Logout_BG = ComponentTmps[i] as UISprite;
                         }
@@ -510,7 +510,7 @@ public class UI_Option : UIBase
                     }
                 case "Lbl_Social_Deregister":
                     {
-                        if ((ComponentTmps[i] is UILabel))
+                        if (ComponentTmps[i] is UILabel)
                         {
                             Lbl_Social_Deregister = ComponentTmps[i] as UILabel;
                         }
@@ -518,7 +518,7 @@ public class UI_Option : UIBase
                     }
                 case "SSprite_Social_Deregister_BG":
                     {
-                        if ((ComponentTmps[i] is UISprite))
+                        if (ComponentTmps[i] is UISprite)
                         {
                             SSprite_Social_Deregister_BG = ComponentTmps[i] as UISprite;
                         }
@@ -526,7 +526,7 @@ public class UI_Option : UIBase
                     }
                 case "Lbl_Social_ID":
                     {
-                        if ((ComponentTmps[i] is UILabel))
+                        if (ComponentTmps[i] is UILabel)
                         {
                             Lbl_Social_ID = ComponentTmps[i] as UILabel;
                         }
@@ -567,7 +567,7 @@ public class UI_Option : UIBase
         Btn_Coupon_Delegate.Tag = TAG_BUTTON_COUPON;
 
         SSprite_OptionUI_BBG_Delegate.OnClick_Event = Onclick_Event;
-        SSprite_OptionUI_BBG_Delegate.Tag = 0;
+        SSprite_OptionUI_BBG_Delegate.Tag = TAG_BUTTON_BACK;
 
         Btn_FeedBack_Delegate.OnClick_Event = ClickFeedBack;
         Btn_TapJoy_Delegate.OnClick_Event = ClickTapJoy;
@@ -605,7 +605,7 @@ public class UI_Option : UIBase
         SetNotifyLbl();
         SetBGMLbl();
 
-        if (Main.SaveData.FlagS.GetFlag_Infinity(eFI.UnlockEmail) || (false == Main.SaveData.FlagS.GetFlag_Infinity(eFI.UnlockBossAttack)))
+        if (Main.SaveData.FlagS.GetFlag_Infinity(eFI.UnlockEmail) || !Main.SaveData.FlagS.GetFlag_Infinity(eFI.UnlockBossAttack))
         {
             Btn_FeedBack_Delegate.gameObject.SetActive(false);
         }
@@ -892,7 +892,7 @@ public class UI_Option : UIBase
 
     public bool GetMessageStatus()
     {
-        return (Lbl_Message_IO.text == "OFF" ? true : false);
+        return Lbl_Message_IO.text == "OFF";
     }
 
     public void SetUIText(UILabel label, string text)

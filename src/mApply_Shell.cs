@@ -61,7 +61,7 @@ public class mApply_Shell : myShell
 		}
 		
 		// A non-mApply_Data object becomes null here, and the label writes then throw.
-		mApply_Data _temp	= ( mApply_Data )( vObj as mApply_Data );
+		mApply_Data _temp	= vObj as mApply_Data;
 		Lbl_OA_Name.text	= _temp.Name;
 		Lbl_OA_Number.text	= _temp.Number;
 		Lbl_OA_lv.text		= _temp.Lv;

@@ -51,7 +51,7 @@ public class mMsg_Shell : myShell
 	public override void GetData ( object vObj )
 	{
 		// No null check here, unlike the other shells, so vObj must be an mMsg_Data.
-		mMsg_Data _temp	= ( mMsg_Data )( vObj as mMsg_Data );
+		mMsg_Data _temp	= vObj as mMsg_Data;
 		Lbl_OM_Name.text	= _temp.Speaker;
 		Lbl_OM_Intro.text	= _temp.Content;
 		Lbl_OM_Time.text	= _temp.PublishTime.ToString ();
