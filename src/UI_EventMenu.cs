@@ -50,12 +50,11 @@ public partial class UI_EventMenu : UIBase
             // put on this label.
             Lbl_Tab2.text = "Guild Event";
 
-            // Each tab handler is OnTabClick, and the Tag tells the tabs apart. Keep these four
-            // values distinct.
-            Tab1_GloriousBattle_Delegate.Tag = 0;
-            Tab2_Guild_Delegate.Tag = 1;
-            Tab3_Fight_Delegate.Tag = 2;
-            Tab4_PreSet_Delegate.Tag = 3;
+            // Each tab handler is OnTabClick, and the Tag tells the tabs apart.
+            Tab1_GloriousBattle_Delegate.Tag = (int)EventUnitTypes.Tab1;
+            Tab2_Guild_Delegate.Tag = (int)EventUnitTypes.GUILD;
+            Tab3_Fight_Delegate.Tag = (int)EventUnitTypes.FIGHT;
+            Tab4_PreSet_Delegate.Tag = (int)EventUnitTypes.TROJAN;
 
             // The handlers added with += stack if Init ever runs again. Those set with = replace
             // whatever was there.
@@ -162,15 +161,14 @@ public partial class UI_EventMenu : UIBase
             this.Btn_Middle_Troop_UIButtonDelegate.OnClick_Event = new UIButtonDelegate.eventHandler(this.OnTrojanTeamTroopClick);
             this.Btn_Back_Troop_UIButtonDelegate.OnClick_Event = new UIButtonDelegate.eventHandler(this.OnTrojanTeamTroopClick);
 
-            // Each Tag is cast straight to UI_EventShop.ETeamPos. The values 0, 1 and 2 must
-            // therefore match that enum's front, middle and back members.
-            this.Btn_Front_General_UIButtonDelegate.Tag = 0;
-            this.Btn_Middle_General_UIButtonDelegate.Tag = 1;
-            this.Btn_Back_General_UIButtonDelegate.Tag = 2;
+            // Each Tag is cast straight back to UI_EventShop.ETeamPos.
+            this.Btn_Front_General_UIButtonDelegate.Tag = (int)UI_EventShop.ETeamPos.Front;
+            this.Btn_Middle_General_UIButtonDelegate.Tag = (int)UI_EventShop.ETeamPos.Middle;
+            this.Btn_Back_General_UIButtonDelegate.Tag = (int)UI_EventShop.ETeamPos.Back;
 
-            this.Btn_Front_Troop_UIButtonDelegate.Tag = 0;
-            this.Btn_Middle_Troop_UIButtonDelegate.Tag = 1;
-            this.Btn_Back_Troop_UIButtonDelegate.Tag = 2;
+            this.Btn_Front_Troop_UIButtonDelegate.Tag = (int)UI_EventShop.ETeamPos.Front;
+            this.Btn_Middle_Troop_UIButtonDelegate.Tag = (int)UI_EventShop.ETeamPos.Middle;
+            this.Btn_Back_Troop_UIButtonDelegate.Tag = (int)UI_EventShop.ETeamPos.Back;
 
         } catch (Exception e) {
             Debug.LogException(e, this);
@@ -553,9 +551,9 @@ public partial class UI_EventMenu : UIBase
     /// </summary>
     public bool CheckTrojanUICanOpen()
     {
-        if((Main.SwitchInfo.Trojan == 0))
+        if(Main.SwitchInfo.Trojan == 0)
         {
-            if((Main.SaveData.DrogenLv >= Main.TableManager.GetParm(89).N4 && GlobalFunction.GetTroopOpenedNum() >= 3))
+            if(Main.SaveData.DrogenLv >= Main.TableManager.GetParm(89).N4 && GlobalFunction.GetTroopOpenedNum() >= 3)
             {
                 return true;
             }
